@@ -1,0 +1,64 @@
+// Stand-in for the game engine's sound, light and effects: they keep their state only.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class LineRenderer : Behaviour
+    {
+        readonly Vector3[] positions = new Vector3[2];
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+    }
+
+    public class Light : Behaviour
+    {
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        readonly Dictionary<string, float> exposed = new Dictionary<string, float>();
+
+        /// <summary>Host: the snapshot the mixer is in now.</summary>
+        public AudioMixerSnapshot currentSnapshot { get; internal set; }
+
+        /// <summary>Host: exposes a parameter with its start value.</summary>
+        public void Expose(string name, float value) { exposed[name] = value; }
+
+        public bool GetFloat(string name, out float value) { return exposed.TryGetValue(name, out value); }
+
+        public bool SetFloat(string name, float value)
+        {
+            if (!exposed.ContainsKey(name)) return false;
+            exposed[name] = value;
+            return true;
+        }
+    }
+
+    public class AudioMixerSnapshot : Object
+    {
+        public AudioMixer audioMixer { get; private set; }
+        public AudioMixerSnapshot(AudioMixer mixer, string name) { audioMixer = mixer; this.name = name; }
+        public void TransitionTo(float timeToReach) { audioMixer.currentSnapshot = this; }
+    }
+}
