@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Firebase.Database;
 using UnityEngine;
 using Xunit;
@@ -24,11 +25,15 @@ public class AccountTests : GameTest
         Program.Start();
         Do("tap Login");
         Assert.True(Shown("AuthPanel"));
-        Assert.Equal("Please Enter User Name", Toast("tap SignUp"));
+        const string shortPassword = "Pasword Length Must be Greater Than 6 Characters";
+        Assert.Equal("Please Enter User Name", Toast("tap SignIn"));
         Assert.Equal("Please Valid User Name", Toast("type UserNameInput ---", "tap SignUp"));
-        Assert.Equal("Please Enter Password", Toast("type UserNameInput Bob", "tap SignUp"));
-        Assert.Equal("Please Valid Password", Toast("type PasswordInput ------", "tap SignUp"));
-        Assert.Equal("Pasword Length Must be Greater Than 6 Characters", Toast("type PasswordInput abc", "tap SignUp"));
+        Assert.Equal("Please Enter User Name", Toast("type UserNameInput", "tap SignUp"));
+        Assert.Equal("Please Enter Password", Toast("type UserNameInput ---", "tap SignIn"));
+        Assert.Equal("Please Valid Password", Toast("type UserNameInput Bob", "type PasswordInput ------", "tap SignUp"));
+        Assert.Equal(shortPassword, Toast("type PasswordInput abc", "tap SignIn"));
+        Assert.Equal("Please Enter Password", Toast("type PasswordInput", "tap SignUp"));
+        Assert.Equal(shortPassword, Toast("type PasswordInput abc", "tap SignUp"));
         Do("type PasswordInput secret1", "tap SignUp", "wait 0.1");
         Assert.Equal("bob@players.example", FirebaseManager.user.Email);
         Assert.Equal("bob", TextOf("UserName"));
@@ -43,18 +48,18 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void SavesGoToTheCloudAndSignInLoadsTheNewerData()
+    public async Task SavesGoToTheCloudAndSignInLoadsTheNewerData()
     {
         Program.Start();
         Do("tap Login");
         SignUp("ann");
         DatabaseReference cloud = Root.Child("usersData").Child("ann@players*example");
-        GameData saved = JsonUtility.FromJson<GameData>(cloud.GetValueAsync().Result.GetValue(true).ToString());
+        GameData saved = JsonUtility.FromJson<GameData>((await cloud.GetValueAsync()).GetValue(true).ToString());
         Assert.Equal("ann@players.example", saved.email);
 
         saved.coins = 777;
         saved.lastSave = 1000;
-        cloud.SetValueAsync(JsonUtility.ToJson(saved));
+        await cloud.SetValueAsync(JsonUtility.ToJson(saved));
         Do("tap SignOut", "tap SignIn", "wait 0.1");
         Assert.Equal(777, GameManager.coins);
 

@@ -39,7 +39,11 @@ public class SavingTests : GameTest
 
 namespace io.fabric.unity.android
 {
-    /// <summary>The Android side's answer: the kits to start, one of them missing, one without its method.</summary>
+    /// <summary>
+    /// The Android side's answer: the kits to start. Kit types are looked up in the game's own
+    /// assembly, so a game class with a static start method stands for a kit; one kit's type is
+    /// missing, another's method.
+    /// </summary>
     public static class FabricInitializer
     {
         public static string JNI_InitializeFabric() { return "UnityThread.initUnityThread,No.Such.Kit.Init,GameManager.NoSuchInit"; }

@@ -66,7 +66,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message by name to every component of the object, as animation events do.</summary>
-        public static void Send(GameObject target, string message, params object[] args)
+        internal static void Send(GameObject target, string message, params object[] args)
         {
             foreach (Component c in target.components.ToArray()) Call(c, message, args);
         }
@@ -296,7 +296,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
     }
 
     public static class Input
@@ -320,7 +319,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
         public static int touchCount { get { return touches; } }
-        public static Touch GetTouch(int index) { return new Touch { fingerId = index }; }
+        public static Touch GetTouch(int index) { return new Touch(); }
     }
 
     public static class Application

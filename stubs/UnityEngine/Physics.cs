@@ -26,14 +26,12 @@ namespace UnityEngine
     public struct Ray
     {
         public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class LayerMask
@@ -81,7 +79,7 @@ namespace UnityEngine
                 if (along < 0 && toCentre.magnitude > c.Radius) continue;
                 if (enter > maxDistance || enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { collider = c, point = ray.origin + d * enter, distance = enter };
+                hitInfo = new RaycastHit { collider = c, point = ray.origin + d * enter };
             }
             return best != float.MaxValue;
         }
