@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        static List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        static List<string> layers = new List<string> { "Default" };
 
         /// <summary>A user layer gets the next free index the first time it is named.</summary>
         public static int NameToLayer(string layerName)
