@@ -57,8 +57,8 @@ namespace UnityEngine.Audio
 
     public class AudioMixerSnapshot : Object
     {
-        public AudioMixer audioMixer { get; private set; }
-        public AudioMixerSnapshot(AudioMixer mixer, string name) { audioMixer = mixer; this.name = name; }
-        public void TransitionTo(float timeToReach) { audioMixer.currentSnapshot = this; }
+        readonly AudioMixer mixer;
+        public AudioMixerSnapshot(AudioMixer mixer, string name) { this.mixer = mixer; this.name = name; }
+        public void TransitionTo(float timeToReach) { mixer.currentSnapshot = this; }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = original as GameObject;
             var map = new Dictionary<Object, Object>();
             GameObject clone = GameObject.Clone(source, null, map);
             foreach (var pair in map)
@@ -50,8 +50,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component).gameObject;
-            go.keptOnLoad = true;
+            ((GameObject)target).keptOnLoad = true;
         }
     }
 
