@@ -332,7 +332,7 @@ namespace UnityEngine
             get
             {
                 if (dataPath == null)
-                    dataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TwinStickShooter");
+                    dataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "TwinStickShooter");
                 System.IO.Directory.CreateDirectory(dataPath);
                 return dataPath;
             }
