@@ -61,6 +61,18 @@ public static class Program
                 if (text == null) return "no active text " + name + "\n";
                 text.text = string.Join(" ", words.Skip(2));
                 return "";
+            case "set" when words.Length == 3:
+                GameObject control = GameObject.Find(name);
+                Slider slider = control?.GetComponent<Slider>();
+                Toggle toggle = control?.GetComponent<Toggle>();
+                if (slider == null && toggle == null) return "no active slider or toggle " + name + "\n";
+                if (slider != null && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float level))
+                    slider.value = level;
+                else if (toggle != null && (words[2] == "on" || words[2] == "off"))
+                    toggle.isOn = words[2] == "on";
+                else
+                    return "malformed: " + line + "\n";
+                break;
             case "move" when words.Length == 3:
             case "aim" when words.Length == 3:
                 Joystick stick = GameObject.Find(command == "move" ? "MoveStick" : "ShootStick")?.GetComponent<Joystick>();
@@ -78,7 +90,7 @@ public static class Program
         return "";
     }
 
-    /// <summary>The active scene's index, then each active object holding a text, button or image.</summary>
+    /// <summary>The active scene's index, then each active object holding a text, button, image, slider or toggle.</summary>
     static string Show()
     {
         var output = new StringBuilder("scene " + SceneManager.GetActiveScene().buildIndex + "\n");
@@ -86,9 +98,13 @@ public static class Program
         {
             Text text = go.GetComponent<Text>();
             Button button = go.GetComponent<Button>();
-            if ((text == null || !text.enabled) && button == null && go.GetComponent<Image>() == null) continue;
+            Slider slider = go.GetComponent<Slider>();
+            Toggle toggle = go.GetComponent<Toggle>();
+            if ((text == null || !text.enabled) && button == null && go.GetComponent<Image>() == null && slider == null && toggle == null) continue;
             output.Append(go.name);
             if (text != null && text.enabled) output.Append(": ").Append(text.text);
+            if (slider != null) output.Append(": ").Append(slider.value.ToString(CultureInfo.InvariantCulture));
+            if (toggle != null) output.Append(toggle.isOn ? ": on" : ": off");
             if (button != null && !(button.enabled && button.interactable)) output.Append(" (off)");
             output.Append('\n');
         }

@@ -10,8 +10,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
+    static AudioMixer mixer;
+
     public static void Register()
     {
+        // One mixer asset for the run, which both scenes' MixLevels point at.
+        mixer = new AudioMixer();
+        foreach (string level in new[] { "Master", "PlayerSound", "WeaponSound", "EnemiesSound", "BackgroundMusic" })
+            mixer.Expose(level, 0);
         EngineHost.RegisterScene(0, BuildMenu);
         EngineHost.RegisterScene(1, BuildLevel);
     }
@@ -49,6 +55,24 @@ public static class Scenes
         return button;
     }
 
+    /// <summary>A sound panel's four sliders and mute toggle, wired to the scene's MixLevels.</summary>
+    static (Slider player, Slider weapon, Slider background, Slider enemies, Toggle mute) SoundControls(GameObject panel, MixLevels mixLevels)
+    {
+        Slider Level(string name, UnityAction<float> set)
+        {
+            Slider slider = Obj(name, panel).AddComponent<Slider>();
+            slider.onValueChanged.AddListener(set);
+            return slider;
+        }
+        Slider player = Level("PlayerSoundSlider", mixLevels.SetPlayerSoundLvl);
+        Slider weapon = Level("WeaponSoundSlider", mixLevels.SetWeaponSoundLvl);
+        Slider background = Level("BackgroundSoundSlider", mixLevels.SetBackgroundMusicLvl);
+        Slider enemies = Level("EnemiesSoundSlider", mixLevels.SetEnemiesSoundLvl);
+        Toggle mute = Obj("MuteAllToggle", panel).AddComponent<Toggle>();
+        mute.onValueChanged.AddListener(mixLevels.MuteAll);
+        return (player, weapon, background, enemies, mute);
+    }
+
     static AnimationClip Clip(float length, params (float time, string method)[] events)
     {
         var clip = new AnimationClip { length = length };
@@ -61,9 +85,7 @@ public static class Scenes
         GameObject go = Obj("GameManager");
         GameManager gameManager = go.AddComponent<GameManager>();
         gameManager.mixLevels = go.AddComponent<MixLevels>();
-        gameManager.mixLevels.masterMixer = new AudioMixer();
-        foreach (string level in new[] { "Master", "PlayerSound", "WeaponSound", "EnemiesSound", "BackgroundMusic" })
-            gameManager.mixLevels.masterMixer.Expose(level, 0);
+        gameManager.mixLevels.masterMixer = mixer;
         gameManager.firstRun = true;
         gameManager.txt = Toast("Toast", canvas);
         return gameManager;
@@ -81,11 +103,8 @@ public static class Scenes
         Btn("Sound", canvas, main.soundSetting);
         Btn("Quit", canvas, main.Quit);
         main.SoundUI = Obj("SoundPanel", canvas, false);
-        main.playerSoundSlider = Obj("PlayerSoundSlider", main.SoundUI).AddComponent<Slider>();
-        main.weaponSoundSlider = Obj("WeaponSoundSlider", main.SoundUI).AddComponent<Slider>();
-        main.bgSoundSlider = Obj("BackgroundSoundSlider", main.SoundUI).AddComponent<Slider>();
-        main.enemiesSoundSlider = Obj("EnemiesSoundSlider", main.SoundUI).AddComponent<Slider>();
-        main.muteAllToggle = Obj("MuteAllToggle", main.SoundUI).AddComponent<Toggle>();
+        (main.playerSoundSlider, main.weaponSoundSlider, main.bgSoundSlider, main.enemiesSoundSlider, main.muteAllToggle)
+            = SoundControls(main.SoundUI, gameManager.mixLevels);
         Btn("SoundDone", main.SoundUI, main.soundDone);
 
         FirebaseManager account = Obj("FirebaseManager").AddComponent<FirebaseManager>();
@@ -115,7 +134,6 @@ public static class Scenes
     {
         GameObject canvas = Obj("Canvas");
         GameManager gameManager = Manager(canvas);
-        AudioMixer mixer = gameManager.mixLevels.masterMixer;
 
         gameManager.controlUI = Obj("ControlUI", canvas);
         Joystick moveStick = Obj("MoveStick", gameManager.controlUI).AddComponent<Joystick>();
@@ -133,6 +151,7 @@ public static class Scenes
         Btn("Sound", gameManager.menuContainer, pause.loadSound);
         Btn("Restart", gameManager.menuContainer, pause.restartLevel);
         Btn("Quit", gameManager.menuContainer, pause.Quit);
+        SoundControls(gameManager.soundContainer, gameManager.mixLevels);
         Btn("SoundDone", gameManager.soundContainer, pause.soundDone);
 
         Obj("FirebaseManager").AddComponent<FirebaseManager>();

@@ -158,8 +158,7 @@ public class LevelTests : GameTest
         Assert.Equal("Unpaused", mixer.currentSnapshot.name);
         Do("key escape", "tap Sound");
         Assert.False(Shown("MenuContainer"));
-        mixer.SetFloat("EnemiesSound", -30);
-        Do("key escape");
+        Do("set EnemiesSoundSlider -30", "key escape");
         Assert.False(Shown("SoundContainer"));
         Assert.True(Shown("MenuContainer"));
         Assert.Equal(0, Time.timeScale);

@@ -57,15 +57,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SoundPanelSavesTheMixerLevelsOnClose()
+    public void SoundPanelSetsTheMixerAndTheLevelsOutliveTheSceneLoad()
     {
-        Program.Start();
-        Do("tap Sound");
-        Assert.True(Shown("WeaponSoundSlider"));
-        Get<GameManager>().mixLevels.masterMixer.SetFloat("WeaponSound", -10);
-        Do("tap SoundDone");
+        StartWith(d => { d.waveNumber = 2; d.lastSave = 5; });
+        Do("tap Sound", "set WeaponSoundSlider -10", "set MuteAllToggle on", "tap SoundDone");
         Assert.False(Shown("SoundPanel"));
+        float menuSave = Saved().lastSave;
         Assert.Equal(-10, Saved().weaponSound);
+        Assert.Equal(-80, Saved().muteAll);
+        Do("tap Resume", "wait 1");
+        Assert.True(Saved().lastSave > menuSave);
+        Assert.Equal(-10, Saved().weaponSound);
+        Assert.Equal(-80, Saved().muteAll);
     }
 
     [Fact]
