@@ -239,12 +239,12 @@ public static class Scenes
         enemies.spawnPoints = new[] { Obj("EnemySpawnPoint1").transform, Obj("EnemySpawnPoint2").transform };
         enemies.spawnPoints[0].position = new Vector3(0, 0, 6);
         enemies.spawnPoints[1].position = new Vector3(0, 0, 9);
-        enemies.bunnyEnemy = Enemy("ZomBunny", EnemyHealth.EnemyType.Bunny, 100, 10);
-        enemies.bearEnemy = Enemy("ZomBear", EnemyHealth.EnemyType.Bear, 100, 10);
-        enemies.hellephantEnemy = Enemy("Hellephant", EnemyHealth.EnemyType.Hellephant, 300, 50);
-        enemies.robotEnemy = Enemy("Robot", EnemyHealth.EnemyType.Robot, 200, 30);
-        enemies.alienEnemy = Enemy("Alien", EnemyHealth.EnemyType.Alien, 250, 40);
-        enemies.spiderEnemy = Enemy("Spider", EnemyHealth.EnemyType.Spider, 150, 60);
+        enemies.bunnyEnemy = Enemy("ZomBunny", EnemyHealth.EnemyType.Bunny, 100, 10, 10, 1f);
+        enemies.bearEnemy = Enemy("ZomBear", EnemyHealth.EnemyType.Bear, 100, 10, 15, 1f);
+        enemies.hellephantEnemy = Enemy("Hellephant", EnemyHealth.EnemyType.Hellephant, 300, 50, 30, 1.5f);
+        enemies.robotEnemy = Enemy("Robot", EnemyHealth.EnemyType.Robot, 200, 30, 20, 1f);
+        enemies.alienEnemy = Enemy("Alien", EnemyHealth.EnemyType.Alien, 250, 40, 25, 1f);
+        enemies.spiderEnemy = Enemy("Spider", EnemyHealth.EnemyType.Spider, 150, 60, 10, 0.5f);
 
         WeaponsManager weaponsManager = Obj("WeaponsManager").AddComponent<WeaponsManager>();
         weaponsManager.weaponShop = Obj("WeaponShop", canvas, false);
@@ -309,15 +309,22 @@ public static class Scenes
         gameManager.adsManager = Obj("AdButton", canvas).AddComponent<UnityAdsManager>();
     }
 
-    static GameObject Enemy(string name, EnemyHealth.EnemyType type, int startingHealth, int scoreValue)
+    static GameObject Enemy(string name, EnemyHealth.EnemyType type, int startingHealth, int scoreValue, int attackDamage, float timeBetweenAttacks)
     {
         GameObject enemy = Obj(name);
         enemy.layer = LayerMask.NameToLayer("Shootable");
         enemy.AddComponent<SphereCollider>().radius = 0.8f;
+        // The enemy's reach: a trigger a little wider than its body.
+        SphereCollider reach = enemy.AddComponent<SphereCollider>();
+        reach.radius = 1.2f;
+        reach.isTrigger = true;
         EnemyHealth health = enemy.AddComponent<EnemyHealth>();
         health.enemyType = type;
         health.startingHealth = startingHealth;
         health.scoreValue = scoreValue;
+        EnemyAttack attack = enemy.AddComponent<EnemyAttack>();
+        attack.attackDamage = attackDamage;
+        attack.timeBetweenAttacks = timeBetweenAttacks;
         return EngineHost.Prefab(enemy);
     }
 }

@@ -101,25 +101,28 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void DamageAndHeartsFollowHealth()
+    public void EnemyInReachHurtsOncePerIntervalAndAHeartHeals()
     {
         Program.Start();
         PlayNewGame();
         PlayerHealth health = Get<PlayerHealth>();
-        EngineHost.Run(() => health.TakeDamage(25));
-        Do("wait 0.017");
-        Assert.Equal(75, health.currentHealth);
-        Assert.True(Shown("Heart 80"));
-        Assert.False(Shown("Heart 90"));
-        Assert.Equal(health.flashColour, Find<Image>("DamageImage").color);
-        Do("wait 6.2");
+        Do("wait 3", "move 0 1", "wait 1.25", "move 0 0");
+        Assert.Equal(90, health.currentHealth);
+        Assert.True(Shown("Heart 90"));
+        Assert.False(Shown("Heart 100"));
+        Assert.NotEqual(Color.clear, Find<Image>("DamageImage").color);
+        Do("wait 1");
+        Assert.Equal(80, health.currentHealth);
+        Do("move 0 -1", "wait 1.25", "move 0 0");
+        int hurt = health.currentHealth;
+        Do("wait 1");
+        Assert.Equal(hurt, health.currentHealth);
         Transform heart = GameObject.Find("Heart").transform;
         Quaternion turned = heart.rotation;
         Do("wait 0.1");
         Assert.NotEqual(turned.z, heart.rotation.z);
         Do("move 1 0", "wait 0.5");
-        Assert.Equal(85, health.currentHealth);
-        Assert.True(Shown("Heart 90"));
+        Assert.Equal(hurt + 10, health.currentHealth);
         Assert.False(Shown("Heart"));
         Assert.Equal(0, Get<HealManager>().heartCount);
         EngineHost.Run(() => health.AddHealth(50));
@@ -127,15 +130,17 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void DeathSavesShowsTheAdAndLoadsTheMenu()
+    public void DeathInAnEnemysReachSavesShowsTheAdAndLoadsTheMenu()
     {
         Program.Start();
         PlayNewGame();
-        Do("wait 11");
-        EngineHost.Run(() => Get<PlayerHealth>().TakeDamage(100));
+        Do("wait 3", "move 0 1", "wait 1.25", "move 0 0", "wait 9.5");
+        Assert.Equal(0, Get<PlayerHealth>().currentHealth);
         Assert.False(Get<PlayerMovement>().enabled);
         Assert.False(Shown("Heart 10"));
-        Do("wait 1.6");
+        Do("wait 0.7");
+        Assert.Equal(0, Get<PlayerHealth>().currentHealth);
+        Do("wait 0.8");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.True(Saved().lastSave > 10);
         Assert.Contains("ad played: video", log.ToString());

@@ -84,7 +84,7 @@ namespace UnityEngine
             return best != float.MaxValue;
         }
 
-        /// <summary>Each fixed step, a trigger that starts to overlap another collider tells both objects.</summary>
+        /// <summary>Each fixed step, a trigger that starts or stops overlapping another collider tells both objects.</summary>
         internal static void Triggers()
         {
             Collider[] all = Colliders().ToArray();
@@ -100,6 +100,12 @@ namespace UnityEngine
                     EngineHost.Send(a.gameObject, "OnTriggerEnter", b);
                     EngineHost.Send(b.gameObject, "OnTriggerEnter", a);
                 }
+            foreach ((Collider a, Collider b) in touching)
+            {
+                if (now.Contains((a, b)) || !all.Contains(a) || !all.Contains(b)) continue;
+                EngineHost.Send(a.gameObject, "OnTriggerExit", b);
+                EngineHost.Send(b.gameObject, "OnTriggerExit", a);
+            }
             touching = now;
         }
     }
