@@ -3,12 +3,11 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableOther }
+    public enum DependencyStatus { Available }
 
     public class FirebaseApp
     {
         public static FirebaseApp DefaultInstance = new FirebaseApp();
-        internal string databaseUrl;
 
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync() { return Task.FromResult(DependencyStatus.Available); }
     }
@@ -18,6 +17,6 @@ namespace Firebase.Unity.Editor
 {
     public static class FirebaseEditorExtensions
     {
-        public static void SetEditorDatabaseUrl(this FirebaseApp app, string url) { app.databaseUrl = url; }
+        public static void SetEditorDatabaseUrl(this FirebaseApp app, string url) { }
     }
 }

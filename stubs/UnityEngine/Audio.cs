@@ -1,4 +1,5 @@
-// Stand-in for the game engine's sound, light and effects: they keep their state only.
+// Stand-in for the game engine's sound, light and effects: nothing is heard or drawn; a sound
+// source keeps what it plays.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,15 +18,13 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class LineRenderer : Behaviour
     {
-        readonly Vector3[] positions = new Vector3[2];
-        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class Light : Behaviour

@@ -1,5 +1,5 @@
-// Stand-in for the game engine's JSON: public and [SerializeField] fields of numbers, bools,
-// strings, arrays and lists of them and of [Serializable] classes.
+// Stand-in for the game engine's JSON: public fields of numbers, bools, strings, arrays and lists
+// of them and of [Serializable] classes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,8 +15,7 @@ namespace UnityEngine
     {
         static IEnumerable<FieldInfo> Fields(Type type)
         {
-            return type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)));
+            return type.GetFields(BindingFlags.Instance | BindingFlags.Public);
         }
 
         public static string ToJson(object obj) { return ToNode(obj).ToJsonString(); }
