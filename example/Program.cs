@@ -54,6 +54,9 @@ public static class Program
             case "tap" when words.Length == 2:
                 Button button = GameObject.Find(name)?.GetComponent<Button>();
                 if (button == null) return "no active button " + name + "\n";
+                // A finger presses the button for a frame; the click comes as it lifts.
+                Input.TouchScreen(true);
+                EngineHost.Frame(FrameLength);
                 EngineHost.Tap(button);
                 break;
             case "type" when words.Length >= 2:

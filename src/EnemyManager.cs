@@ -335,7 +335,7 @@ public class EnemyManager : MonoBehaviour
                     StartCoroutine(Spawn(10, 10, 11, 0, 0, 0));
                     break;
                 case 28:
-                    StartCoroutine(Spawn(1, 11, 12, 0, 0, 0));
+                    StartCoroutine(Spawn(11, 11, 12, 0, 0, 0));
                     break;
                 case 29:
                     StartCoroutine(Spawn(12, 12, 13, 0, 0, 0));

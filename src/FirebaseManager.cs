@@ -65,6 +65,8 @@ public class FirebaseManager : MonoBehaviour
                 reference = FirebaseDatabase.DefaultInstance.RootReference;
                 
 
+                // init runs from both Awake and Start, so an earlier subscription is dropped first.
+                auth.StateChanged -= AuthStateChanged;
                 auth.StateChanged += AuthStateChanged;
                 AuthStateChanged(this, null);
 
@@ -302,7 +304,9 @@ public class FirebaseManager : MonoBehaviour
                     UnityThread.executeInUpdate(() =>
                     {
 
-                        GameData data = JsonUtility.FromJson<GameData>(task.Result.GetValue(true).ToString());
+                        // An account with no cloud data yet has no value here; the data in play stands in for it.
+                        object value = task.Result.GetValue(true);
+                        GameData data = value == null ? new GameData(gameManager) : JsonUtility.FromJson<GameData>(value.ToString());
 
                         GameData loadOfflineData = SavingManager.loadOfflineData(gameManager);
 
@@ -424,7 +428,7 @@ public class FirebaseManager : MonoBehaviour
                                 {
                                     if (task1.IsFaulted)
                                     {
-                                        showToast("Can't get data please check internet connection", 3);
+                                        UnityThread.executeInUpdate(() => showToast("Can't get data please check internet connection", 3));
                                     }
                                     else if (task1.IsCompleted)
                                     {

@@ -65,7 +65,7 @@ public class MainSceneManager : MonoBehaviour
             if (EnemyManager.waveNumber == 0 && resumeButton != null) {
                 resumeButton.SetActive(false);
             }
-            else
+            else if (resumeButton != null)
             {
                 resumeButton.SetActive(true);
             }
@@ -108,7 +108,7 @@ public void reload()
             if (EnemyManager.waveNumber == 0 && resumeButton != null) {
                 resumeButton.SetActive(false);
             }
-            else
+            else if (resumeButton != null)
             {
                 resumeButton.SetActive(true);
             }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 public class tutScript : MonoBehaviour
 {
@@ -38,12 +39,16 @@ public class tutScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A held touch calls next every frame; the ready flag and its half-second cool-down keep
-        // one tap from skipping several hints.
+        // Only a touch's first frame moves on, so a held finger shows one hint, and a touch on a
+        // button such as Back is left to that button; the ready flag and its half-second cool-down
+        // keep quick taps apart.
         if(gameManager.firstRun && Input.touchCount > 0)
         {
             Touch tapped = Input.GetTouch(0);
-            next();
+            if (tapped.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(tapped.fingerId))
+            {
+                next();
+            }
         }
     }
     public void startGame()

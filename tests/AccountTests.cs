@@ -53,6 +53,7 @@ public class AccountTests : GameTest
         Program.Start();
         Do("tap Login");
         SignUp("ann");
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
         DatabaseReference cloud = Root.Child("usersData").Child("ann@players*example");
         GameData saved = JsonUtility.FromJson<GameData>((await cloud.GetValueAsync()).GetValue(true).ToString());
         Assert.Equal("ann@players.example", saved.email);

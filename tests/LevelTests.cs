@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
@@ -17,11 +18,14 @@ public class LevelTests : GameTest
         float x = arrow.position.x;
         Do("wait 0.2");
         Assert.NotEqual(x, arrow.position.x);
-        Do("touch", "touch");
+        Do("touch", "wait 0.1", "touch");
         Assert.True(Shown("Hint2"));
         Do("wait 0.6", "tap Back");
         Assert.True(Shown("Hint1"));
-        Do("wait 0.6", "touch", "wait 0.6", "touch", "wait 0.6", "touch", "wait 0.6");
+        Do("wait 0.6");
+        Do(Enumerable.Repeat("touch", 45).ToArray());
+        Assert.True(Shown("Hint2"));
+        Do("wait 0.6", "touch", "wait 0.6", "touch", "wait 0.6");
         Assert.True(Shown("Hint4"));
         Do("touch");
         Assert.Equal(1, Time.timeScale);

@@ -294,32 +294,40 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27 }
 
+    public enum TouchPhase { Began, Stationary }
+
     public struct Touch
     {
+        public int fingerId;
+        public TouchPhase phase;
     }
 
     public static class Input
     {
         static HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();
         static int touches, nextTouches;
+        static bool held, nextOnUI;
+        internal static bool touchOnUI;
 
         /// <summary>Host: the key goes down in the next frame.</summary>
         public static void PressKey(KeyCode key) { nextKeys.Add(key); }
 
-        /// <summary>Host: one touch on the screen in the next frame.</summary>
-        public static void TouchScreen() { nextTouches = 1; }
+        /// <summary>Host: one touch on the screen, or on a UI element, in the next frame; touches in
+        /// frames one after another are one held finger.</summary>
+        public static void TouchScreen(bool onUI = false) { nextTouches = 1; nextOnUI = onUI; }
 
         internal static void BeginFrame()
         {
             keys = nextKeys; nextKeys = new HashSet<KeyCode>();
             touches = nextTouches; nextTouches = 0;
+            touchOnUI = nextOnUI; nextOnUI = false;
         }
 
-        internal static void EndFrame() { keys.Clear(); touches = 0; }
+        internal static void EndFrame() { keys.Clear(); held = touches > 0; touches = 0; }
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
         public static int touchCount { get { return touches; } }
-        public static Touch GetTouch(int index) { return new Touch(); }
+        public static Touch GetTouch(int index) { return new Touch { phase = held ? TouchPhase.Stationary : TouchPhase.Began }; }
     }
 
     public static class Application

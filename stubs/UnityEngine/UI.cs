@@ -1,6 +1,6 @@
 // Stand-in for the game engine's UI and events: texts, images, buttons, sliders and toggles keep
 // their state; a button's onClick runs when the host taps it, and a slider's or toggle's
-// onValueChanged when its value is set.
+// onValueChanged when its value is set. The event system tells whether the touch is on a UI element.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -21,6 +21,16 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem
+    {
+        public static EventSystem current = new EventSystem();
+
+        public bool IsPointerOverGameObject(int pointerId) { return Input.touchCount > 0 && Input.touchOnUI; }
     }
 }
 

@@ -7,8 +7,10 @@ namespace Fabric.Internal.Runtime
         public static void Log(string kit, string message)
         {
             #if UNITY_ANDROID
-            var log = new AndroidJavaClass("android.util.Log");
-            log.CallStatic<int>("d", kit, message);
+            using (var log = new AndroidJavaClass("android.util.Log"))
+            {
+                log.CallStatic<int>("d", kit, message);
+            }
             #endif
         }
     }
