@@ -30,7 +30,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current = new EventSystem();
 
-        public bool IsPointerOverGameObject(int pointerId) { return Input.touchCount > 0 && Input.touchOnUI; }
+        public bool IsPointerOverGameObject(int pointerId) { return Input.touchOnUI; }
     }
 }
 
