@@ -47,9 +47,9 @@ public class FirebaseManager : MonoBehaviour
 
     public void init()
     {
-        Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(FirebaseTask =>
+        Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(task =>
         {
-            var dependencyStatus = FirebaseTask.Result;
+            var dependencyStatus = task.Result;
 
             if (dependencyStatus == Firebase.DependencyStatus.Available)
             {
@@ -261,8 +261,7 @@ public class FirebaseManager : MonoBehaviour
         if (reference != null)
         {
                 string json = JsonUtility.ToJson(data);
-                string emailname = data.email;
-                reference.Child("usersData").Child(emailname.Replace(".","*")).SetValueAsync(json);
+                reference.Child("usersData").Child(data.email.Replace(".","*")).SetValueAsync(json);
         }
     }
 
@@ -283,14 +282,14 @@ public class FirebaseManager : MonoBehaviour
 
                         GameData data = new GameData(gameManager);
 
-                        GameData loadOfflineData = SavingManager.loadOfflineData(gameManager);
+                        GameData offlineData = SavingManager.loadOfflineData(gameManager);
 
                         if (gameManager != null)
                         {
                             //setting the loaded data to the appropriate variables
-                            if (loadOfflineData != null)
+                            if (offlineData != null)
                             {
-                                gameManager.setLoadedData(loadOfflineData);
+                                gameManager.setLoadedData(offlineData);
                             }
                             else
                             {
@@ -308,18 +307,18 @@ public class FirebaseManager : MonoBehaviour
                         object value = task.Result.GetValue(true);
                         GameData data = value == null ? new GameData(gameManager) : JsonUtility.FromJson<GameData>(value.ToString());
 
-                        GameData loadOfflineData = SavingManager.loadOfflineData(gameManager);
+                        GameData offlineData = SavingManager.loadOfflineData(gameManager);
 
                         if (gameManager != null)
                         {
                             //setting the loaded data to the appropriate variables
                             //first calling the offlineData ... if not found or the data last save is less than the saved one in firebase .. call the firebase database
-                            if (loadOfflineData != null)
+                            if (offlineData != null)
                             {
 
-                                if (loadOfflineData.lastSave > data.lastSave)
+                                if (offlineData.lastSave > data.lastSave)
                                 {
-                                    gameManager.setLoadedData(loadOfflineData);
+                                    gameManager.setLoadedData(offlineData);
                                 }
                                 else
                                 {
@@ -341,9 +340,9 @@ public class FirebaseManager : MonoBehaviour
                 //behavior of app if User is not loged in the website
                 if (gameManager != null)
                 {
-                    GameData loadOfflineData = SavingManager.loadOfflineData(gameManager);
+                    GameData offlineData = SavingManager.loadOfflineData(gameManager);
 
-                    gameManager.setLoadedData(loadOfflineData);
+                    gameManager.setLoadedData(offlineData);
                 }
             }
 
@@ -413,15 +412,14 @@ public class FirebaseManager : MonoBehaviour
 
                         //getting the dataSnapshot as a string and decoding it to a gift Object
                         // the gift object holds the currentCode and the gift available
-                        Gift d = JsonUtility.FromJson<Gift>("" +
-                            snapshot.GetValue(true));
+                        Gift gift = JsonUtility.FromJson<Gift>(snapshot.GetValue(true).ToString());
 
-                        if (d != null)
+                        if (gift != null)
                         {
-                            int coins = d.getGift(user.Email);
+                            int coins = gift.getGift(user.Email);
 
                             //encoding the new gift object to a json format
-                            string giftCodeJson = JsonUtility.ToJson(d);
+                            string giftCodeJson = JsonUtility.ToJson(gift);
                             if (coins > 0)
                             {
                                 reference.Child(code).SetValueAsync(giftCodeJson).ContinueWith(task1 =>
