@@ -79,15 +79,15 @@ public UnityAdsManager adsManager;
     {
         Application.Quit();
     }
-    public void AddCoins(int mount)
+    public void AddCoins(int amount)
     {
         // The ad finish callback reaches this method, and the work runs through
         // UnityThread.executeInUpdate. canWait false forces the save past the 10-second throttle.
         UnityThread.executeInUpdate(() => 
         {
 
-        coins += mount;
-        showToast(mount+ " Coin Added..",3);
+        coins += amount;
+        showToast(amount+ " Coin Added..",3);
         SavingManager.saveData (this, FindObjectOfType<FirebaseManager>(), false);
 
         });
