@@ -17,10 +17,10 @@ public class WeaponsManager : MonoBehaviour
         firebaseManager = FindObjectOfType<FirebaseManager>();
         //Create a Weapon object for each weapon, setting the attack, range (attSpeed), cost and if its unlocked or not
         pistolWeapon = new Weapon(10, 120, 0, true);
-        gunWeapon = new Weapon(15, 200, 200, GameManager.unlockedWeapon[1] ? true : false);
-        heavyWeapon = new Weapon(20, 400, 1000, GameManager.unlockedWeapon[2] ? true : false);
-        riffleWeapon = new Weapon(15, 600, 3000, GameManager.unlockedWeapon[3] ? true : false);
-        sniperWeapon = new Weapon(200, 80, 5000, GameManager.unlockedWeapon[4] ? true : false);
+        gunWeapon = new Weapon(15, 200, 200, GameManager.unlockedWeapon[1]);
+        heavyWeapon = new Weapon(20, 400, 1000, GameManager.unlockedWeapon[2]);
+        riffleWeapon = new Weapon(15, 600, 3000, GameManager.unlockedWeapon[3]);
+        sniperWeapon = new Weapon(200, 80, 5000, GameManager.unlockedWeapon[4]);
     }
 
     // Update is called once per frame
