@@ -83,8 +83,7 @@ public class UnityAdsManager : MonoBehaviour
             yield return new WaitForSeconds(0.25f);
         }
 
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(adsId) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(adsId) as ShowAdPlacementContent;
         Debug.Log("ads loaded");
         if (ad != null)
         {
