@@ -61,20 +61,20 @@ public class PlayerMovement : MonoBehaviour
 
 	void Turning ()
 	{
-        Vector3 tmp = new Vector3(shootingJoystick.Horizontal, 0, shootingJoystick.Vertical);
+        Vector3 aimDirection = new Vector3(shootingJoystick.Horizontal, 0, shootingJoystick.Vertical);
 
-        if (tmp != Vector3.zero)
+        if (aimDirection != Vector3.zero)
         {
-            Vector3 playerToMouse = (transform.position + tmp) - transform.position;
+            Vector3 playerToMouse = (transform.position + aimDirection) - transform.position;
 
             // Keep the direction strictly horizontal.
             playerToMouse.y = 0f;
 
             // Create a rotation based on this new vector assuming that up is the global y axis.
-            Quaternion newRotatation = Quaternion.LookRotation(playerToMouse);
+            Quaternion newRotation = Quaternion.LookRotation(playerToMouse);
 
             // Set the player's rotation to this new rotation.
-            playerRigidbody.MoveRotation(newRotatation);
+            playerRigidbody.MoveRotation(newRotation);
         }
         
         
